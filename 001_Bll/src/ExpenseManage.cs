@@ -7,7 +7,7 @@ namespace Bll
     public class ExpenseManage
     {
         private static readonly string sqlcmd = "select EXPENSES.id,EMPLOYEE.name,EXPENSES.expenses_price,EXPENSES.ues,EXPENSES.insert_date_time,EXPENSES.mome from dbo.EXPENSES inner join dbo.EMPLOYEE on EXPENSES.emp_id = EMPLOYEE.id order by insert_date_time";
-        private static readonly string sqlcmd1 = "select sum(expenses_price) as ff from dbo.EXPENSES where insert_date_time between '" + System.DateTime.Now.ToShortDateString() + "' and dateadd(d,1,'" + System.DateTime.Now.ToShortDateString() + "')";
+        private readonly string sqlcmd1 = "select sum(expenses_price) as ff from dbo.EXPENSES where insert_date_time between '" + System.DateTime.Now.ToShortDateString() + "' and dateadd(d,1,'" + System.DateTime.Now.ToShortDateString() + "')";
         private static readonly string sqlcmd2 = "select * from EMPLOYEE";
 
         private static string EscapeSql(string value)

@@ -22,6 +22,9 @@ namespace Bll
 
         private static string statusaaa = "定单已生成，未取瓶";
 
+        // The helper whose connection stands behind the last open reader handed out; Close() closes it.
+        private DataBaseDrHelp readerHelper;
+
         #region 定单管理专区
 
         private string sqlcmd7 = "select o.id,o.no,c.client_name,c.mobile,ca.name,c.address,p.name,o.price,o.aount,o.cope_money,o.fact_money,o.insert_date_time,o.payment_date_time,o.TACK_BOTTLEER,o.DELI_BOTTLEER,o.MOME,o.BOTTLE,o.TACK_NUMBER from orders o inner join dbo.CLIENT c on o.c_id = c.id inner join dbo.PRODUCT p on p.id = o.pro_id inner join dbo.CLIENT_AREA ca on ca.id = c.cli_id order by o.insert_date_time desc";
@@ -53,7 +56,7 @@ namespace Bll
         /// <returns></returns>
         public SqlDataReader GetReader(string moblie)
         {
-            DataBaseDrHelp dr = new DataBaseDrHelp();
+            DataBaseDrHelp dr = readerHelper = new DataBaseDrHelp();
             // Returns an open reader. The caller reads columns in this order: area, type, id,
             // name, mobile, address. The caller then closes the reader.
             SqlDataReader returnValue = dr.GetSqlDataReader("select ca.name,ct.name,c.id,c.client_name,c.mobile,c.address from CLIENT c inner join CLIENT_AREA ca on c.cli_id = ca.id inner join CLIENT_TYPE ct on ct.id = c.cli_id2 where c.mobile='" + SafeSql(moblie) + "'");
@@ -65,8 +68,8 @@ namespace Bll
         /// </summary>
         public void Close()
         {
-            DataBaseDrHelp dr = new DataBaseDrHelp();
-            dr.Close();
+            if (readerHelper != null)
+                readerHelper.Close();
         }
 
         public int GetExcuteScal(string moblie)
@@ -383,7 +386,7 @@ namespace Bll
         /// <returns></returns>
         public SqlDataReader GetSingProduct(string name)
         {
-            DataBaseDrHelp dr = new DataBaseDrHelp();
+            DataBaseDrHelp dr = readerHelper = new DataBaseDrHelp();
             // Returns an open reader over id and price for the product with this exact name. If
             // the name is duplicated, more than one row is returned. The caller reads and closes
             // it.
@@ -1281,7 +1284,7 @@ namespace Bll
         /// <returns></returns>
         public SqlDataReader GetAllOrdersInfo()
         {
-            DataBaseDrHelp dr = new DataBaseDrHelp();
+            DataBaseDrHelp dr = readerHelper = new DataBaseDrHelp();
             // Open reader over every order, newest first, in sqlcmd7's column order. The caller
             // must close it.
             SqlDataReader returnValue = dr.GetSqlDataReader(sqlcmd7);
@@ -2044,7 +2047,7 @@ namespace Bll
             // Open reader over name, mobile, address and mome in that order. The caller must close
             // it.
             string cmd = "select client_name,mobile,address,mome from CLIENT where id = '" + SafeSql(id) + "'";
-            DataBaseDrHelp dr = new DataBaseDrHelp();
+            DataBaseDrHelp dr = readerHelper = new DataBaseDrHelp();
             return dr.GetSqlDataReader(cmd);
 
         }
