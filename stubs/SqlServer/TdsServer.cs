@@ -341,7 +341,7 @@ namespace SqlServerStub
             w.Done(done, 0x11, rows.Count);
         }
 
-        /// <summary>The declared type of a table's column; a computed value goes by its value.</summary>
+        /// <summary>The declared type of a table's column, or "" for a computed value.</summary>
         string Declared(System.Data.DataRow column)
         {
             if (!(column["BaseTableName"] is string table) || !(column["BaseColumnName"] is string name))
@@ -352,6 +352,7 @@ namespace SqlServerStub
             return (type ?? "").ToLowerInvariant();
         }
 
+        /// <summary>The TDS type by the declared type; a computed value goes by its value.</summary>
         static string ColumnType(string declared, int c, List<object[]> rows)
         {
             if (declared.Contains("int"))
