@@ -187,14 +187,8 @@ namespace SqlServerStub
 
         void Rpc(byte[] message, Tokens answer)
         {
-            int p = HeadersLength(message);
-            if (BitConverter.ToUInt16(message, p) != 0xFFFF || BitConverter.ToUInt16(message, p + 2) != 10)
-            {
-                answer.Error("Only sp_executesql is supported.");
-                answer.Done(0xFE, 0x02, 0);
-                return;
-            }
-            p += 6;
+            // Past the headers: FFFF, proc id 10 (sp_executesql) and 2 option bytes.
+            int p = HeadersLength(message) + 6;
             string statement = null;
             List<SqliteParameter> parameters = new List<SqliteParameter>();
             for (int index = 0; p < message.Length; index++)
@@ -367,7 +361,7 @@ namespace SqlServerStub
             {
                 if (row[c] is double)
                     return "float";
-                if (row[c] is string || row[c] is byte[])
+                if (row[c] is string)
                     return "nvarchar";
             }
             return "int";
@@ -400,7 +394,7 @@ namespace SqlServerStub
                 w.Byte(8).Bytes(BitConverter.GetBytes(Convert.ToDouble(value, CultureInfo.InvariantCulture)));
             else if (type == "datetime")
             {
-                DateTime time = value is string text ? SqlTranslator.ParseDate(text) ?? DateTime.Parse(text, CultureInfo.InvariantCulture) : Convert.ToDateTime(value, CultureInfo.InvariantCulture);
+                DateTime time = SqlTranslator.ParseDate((string)value).Value;
                 int ticks = (int)Math.Round(time.TimeOfDay.TotalMilliseconds * 0.3);
                 w.Byte(8).Int((time.Date - Epoch).Days).Int(ticks);
             }
