@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
+using System.Reflection;
 using Bll;
 using Xunit;
 
@@ -115,10 +116,16 @@ namespace Tests
             // An empty sum is NULL, which RunSqlReturn turns into 0.
             Assert.Equal(0, helper.RunSqlReturn("select sum(price) from PRODUCT"));
             Assert.Equal(0, new ExpenseManage().GetAllExpenses(Unused, Unused));
-            // ExecuteScalar throws when no row comes back.
-            Assert.Throws<NullReferenceException>(() => orders.GerSingOrderInfo("999"));
-            // A bad statement reaches the caller, and the next call still works.
-            Assert.Throws<SqlException>(() => helper.RunSql("select * from NO_SUCH_TABLE"));
+            // ExecuteScalar gives an empty string when no row comes back.
+            Assert.Equal("", orders.GerSingOrderInfo("999"));
+            // A bad statement reaches the caller with the connection closed, and the next call still works.
+            FieldInfo connection = typeof(DataBaseDrHelp).GetField("sqlconn", BindingFlags.NonPublic | BindingFlags.Instance);
+            foreach (Action bad in new Action[] { () => helper.RunSql("select * from NO_SUCH_TABLE"), () => helper.RunSqlReturn("select * from NO_SUCH_TABLE"),
+                () => helper.GetDs("select * from NO_SUCH_TABLE"), () => helper.GetDs(new DataSet(), "select * from NO_SUCH_TABLE", "T") })
+            {
+                Assert.Throws<SqlException>(bad);
+                Assert.Equal(ConnectionState.Closed, ((SqlConnection)connection.GetValue(helper)).State);
+            }
             Assert.Equal(0, helper.RunSqlReturn("select count(*) from PRODUCT"));
         }
     }

@@ -49,10 +49,16 @@ public class DataBaseDrHelp
     public DataSet GetDs(string strSql)
     {
         Open();
-        sda = new SqlDataAdapter(strSql, sqlconn);
-        ds = new DataSet();
-        sda.Fill(ds);
-        Close();
+        try
+        {
+            sda = new SqlDataAdapter(strSql, sqlconn);
+            ds = new DataSet();
+            sda.Fill(ds);
+        }
+        finally
+        {
+            Close();
+        }
         return ds;
     }
     #endregion
@@ -66,11 +72,17 @@ public class DataBaseDrHelp
     public void GetDs(DataSet ds,string strSql,string strTableName)
     {
         Open();
-        sda = new SqlDataAdapter(strSql, sqlconn);
-        // Fill adds rows to the named table in the caller's data set, so repeated calls with one
-        // name append to it.
-        sda.Fill(ds,strTableName);
-        Close();
+        try
+        {
+            sda = new SqlDataAdapter(strSql, sqlconn);
+            // Fill adds rows to the named table in the caller's data set, so repeated calls with one
+            // name append to it.
+            sda.Fill(ds,strTableName);
+        }
+        finally
+        {
+            Close();
+        }
     }
     #endregion
     #region 执行Sql 语句 返回DataTable 类型
@@ -110,9 +122,15 @@ public class DataBaseDrHelp
     public void RunSql(string strSql)
     {
         Open();
-        cmd = new SqlCommand(strSql, sqlconn);
-        cmd.ExecuteNonQuery();
-        Close();
+        try
+        {
+            cmd = new SqlCommand(strSql, sqlconn);
+            cmd.ExecuteNonQuery();
+        }
+        finally
+        {
+            Close();
+        }
     }
     #endregion
     #region 执行Sql语句并返回执行的结果
@@ -128,10 +146,14 @@ public class DataBaseDrHelp
         try
         {
             cmd= new SqlCommand(strSql, sqlconn);
-            n = Convert.ToInt32(cmd.ExecuteScalar());
+            // An empty sum comes back as DBNull and counts as 0; a failing query reaches the caller.
+            object result = cmd.ExecuteScalar();
+            n = result == DBNull.Value ? 0 : Convert.ToInt32(result);
         }
-        catch { }
-        Close();
+        finally
+        {
+            Close();
+        }
         return n;
     }
     #endregion
@@ -202,9 +224,9 @@ public class DataBaseDrHelp
         try
         {
             cmd = new SqlCommand(strSql, sqlconn);
-            // A query that returns no rows gives a null scalar, so ToString throws here; DBNull
-            // instead becomes an empty string. The finally block still closes the connection.
-            string result = cmd.ExecuteScalar().ToString();
+            // A query that returns no rows gives a null scalar and DBNull gives an empty string;
+            // both become an empty string. The finally block still closes the connection.
+            string result = Convert.ToString(cmd.ExecuteScalar());
             return result;
         }
         finally
