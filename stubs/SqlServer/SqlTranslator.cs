@@ -12,16 +12,8 @@ namespace SqlServerStub
     {
         public const string DateForm = "yyyy-MM-dd HH:mm:ss.fff";
         const RegexOptions I = RegexOptions.IgnoreCase;
-        static readonly string[] DateForms = BuildDateForms();
-
-        static string[] BuildDateForms()
-        {
-            List<string> forms = new List<string>();
-            foreach (string date in new[] { "yyyy-M-d", "yyyy/M/d", "M/d/yyyy" })
-                foreach (string time in new[] { "", " H:mm", " H:mm:ss", " H:mm:ss.FFFFFFF", " h:mm:ss tt" })
-                    forms.Add(date + time);
-            return forms.ToArray();
-        }
+        // The short date form the library runs under, with and without a time, and DateForm.
+        static readonly string[] DateForms = { "yyyy-M-d", "yyyy-M-d H:mm:ss", "yyyy-M-d H:mm:ss.FFFFFFF" };
 
         /// <summary>Reads date text in the forms the library writes; null when it is no date.</summary>
         public static DateTime? ParseDate(string text)

@@ -241,16 +241,6 @@ namespace SqlServerStub
                 p += length;
                 return (type == 0xA7 ? gbk : Encoding.Unicode).GetString(m, p - length, length);
             }
-            if (type == 0x63)
-            {
-                p += 4 + 5;
-                int length = BitConverter.ToInt32(m, p);
-                p += 4;
-                if (length == -1)
-                    return DBNull.Value;
-                p += length;
-                return Encoding.Unicode.GetString(m, p - length, length);
-            }
             throw new NotSupportedException("Parameter type 0x" + type.ToString("X2") + " is not supported.");
         }
 
