@@ -112,25 +112,25 @@ namespace Bll
         
         public int GetAllExpenses(DateTime day,DateTime month)
         {
-            string expenses = "select sum(expenses_price) as ff from dbo.EXPENSES where insert_date_time between '" + System.Convert.ToDateTime(day) + "' and dateadd(d,1,'" + System.Convert.ToDateTime(day) + "')";
-            string expensess = "select sum(expenses_price) as ff from dbo.EXPENSES where insert_date_time between '" + System.Convert.ToDateTime(month) + "' and dateadd(m,1,'" + System.Convert.ToDateTime(month) + "') ";
-            int GetAllSN=0;
+            string dayExpenses = "select sum(expenses_price) as ff from dbo.EXPENSES where insert_date_time between '" + System.Convert.ToDateTime(day) + "' and dateadd(d,1,'" + System.Convert.ToDateTime(day) + "')";
+            string monthExpenses = "select sum(expenses_price) as ff from dbo.EXPENSES where insert_date_time between '" + System.Convert.ToDateTime(month) + "' and dateadd(m,1,'" + System.Convert.ToDateTime(month) + "') ";
+            int returnvalue=0;
             if (day.ToShortDateString() != "1900-1-1" & month.ToShortDateString() == "1900-1-1")
             {
                 DataBaseDrHelp DB1 = new DataBaseDrHelp();
-                GetAllSN = DB1.RunSqlReturn(expenses);
+                returnvalue = DB1.RunSqlReturn(dayExpenses);
             }
             if (day.ToShortDateString() == "1900-1-1" && month.ToShortDateString() != "1900-1-1")
             {
                 DataBaseDrHelp DB1 = new DataBaseDrHelp();
-                GetAllSN = DB1.RunSqlReturn(expensess);
+                returnvalue = DB1.RunSqlReturn(monthExpenses);
             }
             if (day.ToShortDateString() == "1900-1-1" && month.ToShortDateString() == "1900-1-1")
             {
                 DataBaseDrHelp DB1 = new DataBaseDrHelp();
-                GetAllSN = DB1.RunSqlReturn(sqlcmd1);
+                returnvalue = DB1.RunSqlReturn(sqlcmd1);
             }
-            return GetAllSN;
+            return returnvalue;
         }
 
         public System.Data.DataSet GetAllEmplyee()

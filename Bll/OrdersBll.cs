@@ -20,7 +20,7 @@ namespace Bll
         //包商信息
         private string sqlcmd3 = "SELECT l.id,c.client_name,c.mobile,l.productName,l.amount,l.foregift,l.month_hire,l.status,l.inser_data_time,l.over_data_time FROM dbo.LEASE l inner join dbo.CLIENT c on l.cli_id = c.id order by inser_data_time desc"; private string sqlcmd5 = "select * from dbo.PRODUCT";
 
-        private static string statusaaa = "定单已生成，未取瓶";
+        private static string newOrderStatus = "定单已生成，未取瓶";
 
         // The helper whose connection stands behind the last open reader handed out; Close() closes it.
         private DataBaseDrHelp readerHelper;
@@ -95,21 +95,21 @@ namespace Bll
         public void AddLeaseInfo(int cli_id, string productname, int amount, decimal foregift, decimal month_hire, DateTime inser_data_time, string status, string mome)
         {
             string Sqlcmd1 = "insert into LEASE(cli_id,productname,amount,foregift,month_hire,inser_data_time,status,mome) values(@cli_id,@productname,@amount,@foregift,@month_hire,@inser_data_time,@status,@mome)";
-            using (SqlConnection testSqlConnection = new SqlConnection(DataBaseDrHelp.strConn))
+            using (SqlConnection sqlConnection = new SqlConnection(DataBaseDrHelp.strConn))
             {
-                testSqlConnection.Open();
-                SqlCommand testSqlCommand = new SqlCommand(Sqlcmd1, testSqlConnection);
-                testSqlCommand.Parameters.Add("@cli_id", SqlDbType.Int).Value = cli_id;
+                sqlConnection.Open();
+                SqlCommand sqlCommand = new SqlCommand(Sqlcmd1, sqlConnection);
+                sqlCommand.Parameters.Add("@cli_id", SqlDbType.Int).Value = cli_id;
                 // SqlParameter cuts a string longer than its Size before sending it. A product
                 // name over 10 characters is stored as its first 10.
-                testSqlCommand.Parameters.Add("@productname", SqlDbType.VarChar, 10).Value = productname;
-                testSqlCommand.Parameters.Add("@amount", SqlDbType.Int).Value = amount;
-                testSqlCommand.Parameters.Add("@foregift", SqlDbType.Decimal).Value = foregift;
-                testSqlCommand.Parameters.Add("@month_hire", SqlDbType.Decimal).Value = month_hire;
-                testSqlCommand.Parameters.Add("@inser_data_time", SqlDbType.DateTime).Value = inser_data_time;
-                testSqlCommand.Parameters.Add("@status", SqlDbType.VarChar, 50).Value = status;
-                testSqlCommand.Parameters.Add("@mome", SqlDbType.VarChar, 50).Value = mome;
-                testSqlCommand.ExecuteNonQuery();
+                sqlCommand.Parameters.Add("@productname", SqlDbType.VarChar, 10).Value = productname;
+                sqlCommand.Parameters.Add("@amount", SqlDbType.Int).Value = amount;
+                sqlCommand.Parameters.Add("@foregift", SqlDbType.Decimal).Value = foregift;
+                sqlCommand.Parameters.Add("@month_hire", SqlDbType.Decimal).Value = month_hire;
+                sqlCommand.Parameters.Add("@inser_data_time", SqlDbType.DateTime).Value = inser_data_time;
+                sqlCommand.Parameters.Add("@status", SqlDbType.VarChar, 50).Value = status;
+                sqlCommand.Parameters.Add("@mome", SqlDbType.VarChar, 50).Value = mome;
+                sqlCommand.ExecuteNonQuery();
             }
 
         }
@@ -413,30 +413,30 @@ namespace Bll
         {
             string sqlcmd = "insert into orders(c_id,pro_id,no,status,insert_date_time,aount,price,bottle,cope_money) values(@c_id,@pro_id,@no,@status,@insert_date_time,@aount,@price,@bottle,@cope_money)";
             DataBaseDrHelp dr = new DataBaseDrHelp();
-            using (SqlConnection testSqlConnection = new SqlConnection(DataBaseDrHelp.strConn))
+            using (SqlConnection sqlConnection = new SqlConnection(DataBaseDrHelp.strConn))
             {
                 try
                 {
-                    testSqlConnection.Open();
-                    SqlCommand testSqlCommand = new SqlCommand(sqlcmd, testSqlConnection);
-                    testSqlCommand.Parameters.Add("@c_id", SqlDbType.Int).Value = cli_id;
-                    testSqlCommand.Parameters.Add("@pro_id", SqlDbType.Int).Value = pro_id;
+                    sqlConnection.Open();
+                    SqlCommand sqlCommand = new SqlCommand(sqlcmd, sqlConnection);
+                    sqlCommand.Parameters.Add("@c_id", SqlDbType.Int).Value = cli_id;
+                    sqlCommand.Parameters.Add("@pro_id", SqlDbType.Int).Value = pro_id;
                     // The VarChar sizes cut longer input to 30 characters for no and status, and
                     // 10 for bottle.
-                    testSqlCommand.Parameters.Add("no", SqlDbType.VarChar, 30).Value = no;
-                    testSqlCommand.Parameters.Add("@status", SqlDbType.VarChar, 30).Value = status;
-                    testSqlCommand.Parameters.Add("@insert_date_time", SqlDbType.DateTime).Value = insert_date_time;
-                    testSqlCommand.Parameters.Add("@aount", SqlDbType.Int).Value = aount;
-                    testSqlCommand.Parameters.Add("@price", SqlDbType.Decimal, 10).Value = price;
-                    testSqlCommand.Parameters.Add("@bottle", SqlDbType.VarChar, 10).Value = bottle;
+                    sqlCommand.Parameters.Add("no", SqlDbType.VarChar, 30).Value = no;
+                    sqlCommand.Parameters.Add("@status", SqlDbType.VarChar, 30).Value = status;
+                    sqlCommand.Parameters.Add("@insert_date_time", SqlDbType.DateTime).Value = insert_date_time;
+                    sqlCommand.Parameters.Add("@aount", SqlDbType.Int).Value = aount;
+                    sqlCommand.Parameters.Add("@price", SqlDbType.Decimal, 10).Value = price;
+                    sqlCommand.Parameters.Add("@bottle", SqlDbType.VarChar, 10).Value = bottle;
                     // cope_money, the amount due, is set here as aount times price. For example, 3
                     // bottles at 12.50 give 37.50. It is not recalculated later when price or
                     // aount change.
-                    testSqlCommand.Parameters.Add("@cope_money", SqlDbType.Decimal, 10).Value = aount * price;
+                    sqlCommand.Parameters.Add("@cope_money", SqlDbType.Decimal, 10).Value = aount * price;
 
                     // Returns the row count from the insert, which is 1 when the order is stored.
                     // SQL errors are rethrown unchanged to the caller.
-                    int r = testSqlCommand.ExecuteNonQuery();
+                    int r = sqlCommand.ExecuteNonQuery();
                     return r;
                 }
                 catch (System.Data.SqlClient.SqlException)
@@ -455,7 +455,7 @@ namespace Bll
         public DataSet GetOrdersInfo()
         {
             DataBaseDrHelp dr = new DataBaseDrHelp();
-            DataSet dr2 = new DataSet();
+            DataSet ds = new DataSet();
 
             // Inner joins drop orders whose client, product or client area row is missing. This
             // applies to every order query in this class.
@@ -501,10 +501,10 @@ namespace Bll
                     dt.Rows.Add(dRow);
                 }
 
-                dr2.Tables.Add(dt);
+                ds.Tables.Add(dt);
 
             }
-            return dr2;
+            return ds;
         }
 
         /// <summary>
