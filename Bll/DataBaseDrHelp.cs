@@ -171,8 +171,7 @@ public class DataBaseDrHelp
         {
             cmd = new SqlCommand();
             PrepareCommand(sqlconn, cmd, strSql, para);
-            int val = cmd.ExecuteNonQuery();
-            return val;
+            return cmd.ExecuteNonQuery();
         }
         catch (Exception)
         {
@@ -226,8 +225,7 @@ public class DataBaseDrHelp
             cmd = new SqlCommand(strSql, sqlconn);
             // A query that returns no rows gives a null scalar and DBNull gives an empty string;
             // both become an empty string. The finally block still closes the connection.
-            string result = Convert.ToString(cmd.ExecuteScalar());
-            return result;
+            return Convert.ToString(cmd.ExecuteScalar());
         }
         finally
         {

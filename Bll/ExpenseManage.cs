@@ -112,8 +112,8 @@ namespace Bll
         
         public int GetAllExpenses(DateTime day,DateTime month)
         {
-            string dayExpenses = "select sum(expenses_price) as ff from dbo.EXPENSES where insert_date_time between '" + System.Convert.ToDateTime(day) + "' and dateadd(d,1,'" + System.Convert.ToDateTime(day) + "')";
-            string monthExpenses = "select sum(expenses_price) as ff from dbo.EXPENSES where insert_date_time between '" + System.Convert.ToDateTime(month) + "' and dateadd(m,1,'" + System.Convert.ToDateTime(month) + "') ";
+            string dayExpenses = "select sum(expenses_price) as ff from dbo.EXPENSES where insert_date_time between '" + day + "' and dateadd(d,1,'" + day + "')";
+            string monthExpenses = "select sum(expenses_price) as ff from dbo.EXPENSES where insert_date_time between '" + month + "' and dateadd(m,1,'" + month + "') ";
             int returnvalue=0;
             if (day.ToShortDateString() != "1900-1-1" & month.ToShortDateString() == "1900-1-1")
             {

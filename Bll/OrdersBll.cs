@@ -18,7 +18,8 @@ namespace Bll
         private string sqlcmd2 = "select c.id,c.client_name,ca.name,ct.name,c.mobile,c.address,c.insert_date_time from CLIENT c inner join CLIENT_AREA ca on c.cli_id = ca.id inner join CLIENT_TYPE ct on ct.id = c.cli_id2";
 
         //包商信息
-        private string sqlcmd3 = "SELECT l.id,c.client_name,c.mobile,l.productName,l.amount,l.foregift,l.month_hire,l.status,l.inser_data_time,l.over_data_time FROM dbo.LEASE l inner join dbo.CLIENT c on l.cli_id = c.id order by inser_data_time desc"; private string sqlcmd5 = "select * from dbo.PRODUCT";
+        private string sqlcmd3 = "SELECT l.id,c.client_name,c.mobile,l.productName,l.amount,l.foregift,l.month_hire,l.status,l.inser_data_time,l.over_data_time FROM dbo.LEASE l inner join dbo.CLIENT c on l.cli_id = c.id order by inser_data_time desc";
+        private string sqlcmd5 = "select * from dbo.PRODUCT";
 
         private static string newOrderStatus = "定单已生成，未取瓶";
 
@@ -59,8 +60,7 @@ namespace Bll
             DataBaseDrHelp dr = readerHelper = new DataBaseDrHelp();
             // Returns an open reader. The caller reads columns in this order: area, type, id,
             // name, mobile, address. The caller then closes the reader.
-            SqlDataReader returnValue = dr.GetSqlDataReader("select ca.name,ct.name,c.id,c.client_name,c.mobile,c.address from CLIENT c inner join CLIENT_AREA ca on c.cli_id = ca.id inner join CLIENT_TYPE ct on ct.id = c.cli_id2 where c.mobile='" + SafeSql(moblie) + "'");
-            return returnValue;
+            return dr.GetSqlDataReader("select ca.name,ct.name,c.id,c.client_name,c.mobile,c.address from CLIENT c inner join CLIENT_AREA ca on c.cli_id = ca.id inner join CLIENT_TYPE ct on ct.id = c.cli_id2 where c.mobile='" + SafeSql(moblie) + "'");
         }
 
         /// <summary>
@@ -77,8 +77,7 @@ namespace Bll
             DataBaseDrHelp dr = new DataBaseDrHelp();
             // Counts clients with this mobile through the same joins as GetReader. A client whose
             // area or type row is missing is not counted.
-            int returnValue = dr.RunSqlReturn("select count(*) from CLIENT c inner join CLIENT_AREA ca on c.cli_id = ca.id inner join CLIENT_TYPE ct on ct.id = c.cli_id2 where c.mobile = '" + SafeSql(moblie) + "'");
-            return returnValue;
+            return dr.RunSqlReturn("select count(*) from CLIENT c inner join CLIENT_AREA ca on c.cli_id = ca.id inner join CLIENT_TYPE ct on ct.id = c.cli_id2 where c.mobile = '" + SafeSql(moblie) + "'");
         }
 
         /// <summary>
@@ -390,8 +389,7 @@ namespace Bll
             // Returns an open reader over id and price for the product with this exact name. If
             // the name is duplicated, more than one row is returned. The caller reads and closes
             // it.
-            SqlDataReader returnValue = dr.GetSqlDataReader("select id,price from dbo.PRODUCT where name = '" + SafeSql(name) + "'");
-            return returnValue;
+            return dr.GetSqlDataReader("select id,price from dbo.PRODUCT where name = '" + SafeSql(name) + "'");
 
         }
         #endregion
@@ -412,7 +410,6 @@ namespace Bll
         public int AddOrdersInfo(int cli_id, int pro_id, string no, string status, DateTime insert_date_time, int aount, decimal price, string bottle)
         {
             string sqlcmd = "insert into orders(c_id,pro_id,no,status,insert_date_time,aount,price,bottle,cope_money) values(@c_id,@pro_id,@no,@status,@insert_date_time,@aount,@price,@bottle,@cope_money)";
-            DataBaseDrHelp dr = new DataBaseDrHelp();
             using (SqlConnection sqlConnection = new SqlConnection(DataBaseDrHelp.strConn))
             {
                 try
@@ -436,8 +433,7 @@ namespace Bll
 
                     // Returns the row count from the insert, which is 1 when the order is stored.
                     // SQL errors are rethrown unchanged to the caller.
-                    int r = sqlCommand.ExecuteNonQuery();
-                    return r;
+                    return sqlCommand.ExecuteNonQuery();
                 }
                 catch (System.Data.SqlClient.SqlException)
                 {
@@ -678,10 +674,8 @@ namespace Bll
             DataBaseDrHelp dr = new DataBaseDrHelp();
             string cmd = "select cope_money from orders where id = '" + SafeSql(id) + "'";
 
-            String sqlcmd2;
             // Returns cope_money for one order in the form ExecuteScalar gives it, as a string.
-            sqlcmd2 = dr.ExecuteScalar(cmd);
-            return sqlcmd2;
+            return dr.ExecuteScalar(cmd);
         }
 
         public int OrderNumber(DateTime day, DateTime month, DateTime startTime, DateTime overTime)
@@ -1287,8 +1281,7 @@ namespace Bll
             DataBaseDrHelp dr = readerHelper = new DataBaseDrHelp();
             // Open reader over every order, newest first, in sqlcmd7's column order. The caller
             // must close it.
-            SqlDataReader returnValue = dr.GetSqlDataReader(sqlcmd7);
-            return returnValue;
+            return dr.GetSqlDataReader(sqlcmd7);
         }
 
         public DataSet GetOrdersInfoByArea(string area)
@@ -1375,7 +1368,7 @@ namespace Bll
             // as a day count. With dayNumber 7, an order placed 8 days ago passes and one placed 6
             // days ago does not. dayNumber 0 never reaches this query, because the zero value
             // means the filter is off.
-            string cmd5 = "select o.id,o.no,c.client_name,c.mobile,ca.name,c.address,p.name,o.price,o.aount,o.cope_money,o.fact_money,o.insert_date_time,o.payment_date_time,o.TACK_BOTTLEER,o.DELI_BOTTLEER,o.MOME,o.BOTTLE,o.TACK_NUMBER from orders o inner join dbo.CLIENT c on o.c_id = c.id inner join dbo.PRODUCT p on p.id = o.pro_id inner join dbo.CLIENT_AREA ca on ca.id = c.cli_id where ('" + System.DateTime.Now + "' - o.insert_date_time) > " + Convert.ToInt32(dayNumber) + " order by o.insert_date_time desc";
+            string cmd5 = "select o.id,o.no,c.client_name,c.mobile,ca.name,c.address,p.name,o.price,o.aount,o.cope_money,o.fact_money,o.insert_date_time,o.payment_date_time,o.TACK_BOTTLEER,o.DELI_BOTTLEER,o.MOME,o.BOTTLE,o.TACK_NUMBER from orders o inner join dbo.CLIENT c on o.c_id = c.id inner join dbo.PRODUCT p on p.id = o.pro_id inner join dbo.CLIENT_AREA ca on ca.id = c.cli_id where ('" + System.DateTime.Now + "' - o.insert_date_time) > " + dayNumber + " order by o.insert_date_time desc";
             string cmd6 = "select o.id,o.no,c.client_name,c.mobile,ca.name,c.address,p.name,o.price,o.aount,o.cope_money,o.fact_money,o.insert_date_time,o.payment_date_time,o.TACK_BOTTLEER,o.DELI_BOTTLEER,o.MOME,o.BOTTLE,o.TACK_NUMBER from orders o inner join dbo.CLIENT c on o.c_id = c.id inner join dbo.PRODUCT p on p.id = o.pro_id inner join dbo.CLIENT_AREA ca on ca.id = c.cli_id where c.address = '" + SafeSql(address) + "' order by o.insert_date_time desc";
             // Orders with no delivery person recorded.
             string cmd7 = "select o.id,o.no,c.client_name,c.mobile,ca.name,c.address,p.name,o.price,o.aount,o.cope_money,o.fact_money,o.insert_date_time,o.payment_date_time,o.TACK_BOTTLEER,o.DELI_BOTTLEER,o.MOME,o.BOTTLE,o.TACK_NUMBER from orders o inner join dbo.CLIENT c on o.c_id = c.id inner join dbo.PRODUCT p on p.id = o.pro_id inner join dbo.CLIENT_AREA ca on ca.id = c.cli_id where o.DELI_BOTTLEER is null order by o.insert_date_time desc";
